@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChallengeUIBase : MonoBehaviour
+{
+    [HideInInspector]
+    public ChallengeUIManager uiManager;
+}
