@@ -70,17 +70,16 @@ public class AchievementCollector {
 
     /// <summary>
     /// Adds one count to id and to each following id while its type matches the entry before it.
-    /// This assumes an entry's config index equals its id and that id is at least 1.
+    /// This assumes an entry's config index is its id - 1 and that id is at least 1.
     /// </summary>
     private void Counting(int id) {
 
         while (true) {
-            // Stops when id reaches the number of achievements, so the id equal to the count is
-            // never counted.
-            if (id >= TSingleton<Global>.Singleton.saveManager.playerData.achievements.Count) {
+            // Stops past the last achievement; the last one has no next entry to compare.
+            if (id > TSingleton<Global>.Singleton.saveManager.playerData.achievements.Count) {
                 return;
             }
-            if (TSingleton<Global>.Singleton.configManager.achievementConfigs[id - 1].type == TSingleton<Global>.Singleton.configManager.achievementConfigs[id].type) {
+            if (id < TSingleton<Global>.Singleton.saveManager.playerData.achievements.Count && TSingleton<Global>.Singleton.configManager.achievementConfigs[id - 1].type == TSingleton<Global>.Singleton.configManager.achievementConfigs[id].type) {
                 TSingleton<Global>.Singleton.saveManager.AddAchievementCount(id);
                 id++;
                 continue;

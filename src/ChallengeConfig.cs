@@ -51,8 +51,8 @@ public class ChallengeConfig
     }
 
     /// <summary>
-    /// Rank index 0, 1 and 2 each have their own prize, 3 to 8 get prize[3], and 10 to 14 get
-    /// prize[4]. Index 9 and anything outside these ranges return 0.
+    /// Rank index 0, 1 and 2 each have their own prize, 3 to 9 get prize[3], and 10 to 14 get
+    /// prize[4]. Anything outside these ranges returns 0.
     /// </summary>
     public static int GetPrize(int index) {
         if (index == 0) {
@@ -61,7 +61,7 @@ public class ChallengeConfig
             return prize[1];
         } else  if (index == 2) {
             return prize[2];
-        } else if (index > 2 && index < 9) {
+        } else if (index > 2 && index < 10) {
             return prize[3];
         } else if (index > 9 && index < 15) {
             return prize[4];
@@ -76,7 +76,7 @@ public class ChallengeConfig
             return diamond[1];
         } else  if (index == 2) {
             return diamond[2];
-        } else if (index > 2 && index < 9) {
+        } else if (index > 2 && index < 10) {
             return diamond[3];
         } else if (index > 9 && index < 15) {
             return diamond[4];

@@ -98,10 +98,8 @@ public class ChallengeToptenManager : MonoBehaviour {
         toptenSave.json.type = ((int)DateTime.Now.DayOfWeek <= 3) ? 1 : 2;
         DateTime now = DateTime.Now;
         DateTime start = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
-        // The round start is Monday for type 1 and Thursday for type 2. On Sunday (0), type 1
-        // subtracts -1 days, so the start lands on the next day and span comes out negative. In
-        // that case the back-fill loop does nothing.
-        start = start.AddDays(-((toptenSave.json.type == 1) ? ((int)now.DayOfWeek - 1) : ((int)now.DayOfWeek - 4)));
+        // The round start is Sunday for type 1 and Thursday for type 2.
+        start = start.AddDays(-((toptenSave.json.type == 1) ? (int)now.DayOfWeek : ((int)now.DayOfWeek - 4)));
         TimeSpan ts = now - start;
         int span = (int)ts.TotalHours;
         // The group number grows with the elapsed hours. At 30 hours it falls in the range 3000 to
@@ -127,9 +125,8 @@ public class ChallengeToptenManager : MonoBehaviour {
         var finish = lastTime.AddDays((toptenSave.json.type == 1) ? (4 - (int)lastTime.DayOfWeek) : (7 - (int)lastTime.DayOfWeek));
         finish = new DateTime(finish.Year, finish.Month, finish.Day);
         TimeSpan ts = finish - lastTime;
-        // ts.Hours is only the hours component and leaves out whole days, so at most 23 extra
-        // steps are run.
-        for (int i = 0; i < ts.Hours; ++i)
+        // Whole days count too, so every hour left in the round is run.
+        for (int i = 0; i < (int)ts.TotalHours; ++i)
         {
             AddScoreForOneHour();
         }

@@ -31,15 +31,16 @@ public class CheatToolkit : MonoBehaviour
 
     void Update() {
         foreach (Touch touch in Input.touches) {
-            HandleTouch(touch);
+            if (touch.phase == TouchPhase.Began) {
+                HandleTouch(touch);
+            }
         }
     }
 
     void HandleTouch(Touch touch) {
 
         int direction = GetDirectionOfTouch(touch);
-        // Every touch in every frame counts as a step, so holding one finger down repeats its
-        // quadrant each frame; a mismatch resets progress to 0.
+        // Each touch counts as one step in the frame it begins; a mismatch resets progress to 0.
         if (unlock_weapon[index] == direction) {
             index++;
         }

@@ -54,9 +54,8 @@ public class PrefabPoolManager : TSingleton<PrefabPoolManager>
     {
         if (prefab != null)
         {
-            // The lookup uses the object's name as is, not through GetPrefabName; with no matching
-            // pool the object is destroyed.
-            string prefabName = prefab.name;
+            // Pools are keyed through GetPrefabName; with no matching pool the object is destroyed.
+            string prefabName = Singleton.GetPrefabName(prefab.name);
             DespawnObject(prefabName, type, prefab);
         }
     }

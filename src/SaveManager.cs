@@ -17,6 +17,7 @@ public class PlayerData
     public List<FakeInt> challenge_weapons = new List<FakeInt>();
     public int challenge_weapon_clear;
     public int diamonds;
+    public int coins;
     public List<int> weapons = new List<int>() { 1 };
 }
 
@@ -62,6 +63,12 @@ public class SaveManager
     public void ChangeDiamond(int count)
     {
         playerData.diamonds += count;
+        SaveData();
+    }
+
+    public void ChangeCoin(int count)
+    {
+        playerData.coins += count;
         SaveData();
     }
 

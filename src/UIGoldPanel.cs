@@ -3,11 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the player's diamonds.
+/// Shows the player's diamonds and coins.
 /// </summary>
 public class UIGoldPanel : MonoBehaviour
 {
     public Text diamond;
+    public Text coin;
 
     void OnEnable()
     {
@@ -17,20 +18,31 @@ public class UIGoldPanel : MonoBehaviour
     void Show()
     {
         diamond.text = TSingleton<Global>.Singleton.saveManager.playerData.diamonds.ToString();
+        coin.text = TSingleton<Global>.Singleton.saveManager.playerData.coins.ToString();
+    }
+
+    public void DiamondProdution(int count, Vector3 from)
+    {
+        Fly(from, diamond.transform);
+    }
+
+    public void CoinProdution(int count, Vector3 from)
+    {
+        Fly(from, coin.transform);
     }
 
     /// <summary>
-    /// Flies a diamond from `from` to the counter, then shows the new total.
+    /// Flies an icon from `from` to the counter, then shows the new totals.
     /// </summary>
-    public void DiamondProdution(int count, Vector3 from)
+    void Fly(Vector3 from, Transform counter)
     {
-        GameObject fly = new GameObject("diamond");
-        fly.AddComponent<Image>();
-        fly.transform.SetParent(transform);
-        fly.transform.position = from;
-        fly.transform.DOMove(diamond.transform.position, 0.5f).OnComplete(() =>
+        GameObject icon = new GameObject("icon");
+        icon.AddComponent<Image>();
+        icon.transform.SetParent(transform);
+        icon.transform.position = from;
+        icon.transform.DOMove(counter.position, 0.5f).OnComplete(() =>
         {
-            Destroy(fly);
+            Destroy(icon);
             Show();
         });
     }

@@ -73,15 +73,20 @@ public class ChallengeUIResult : ChallengeUIBase
     }
 
     /// <summary>
-    /// Every prize is paid as diamonds, whatever the icon shows. The panel closes after 1 second so
+    /// The prize is paid in diamonds or coins, as the icon shows. The panel closes after 1 second so
     /// the reward animation can play.
     /// </summary>
     public void OnClickGet()
     {
         
         int prize = ChallengeConfig.GetPrize(index.GetValue());
-        TSingleton<Global>.Singleton.saveManager.ChangeDiamond(prize);
-        uiManager.goldPanel.DiamondProdution(prize, this.prize.transform.position);
+        if (ChallengeConfig.GetPrizeType(index.GetValue())) {
+            TSingleton<Global>.Singleton.saveManager.ChangeDiamond(prize);
+            uiManager.goldPanel.DiamondProdution(prize, this.prize.transform.position);
+        } else {
+            TSingleton<Global>.Singleton.saveManager.ChangeCoin(prize);
+            uiManager.goldPanel.CoinProdution(prize, this.prize.transform.position);
+        }
         
         btnGet.SetActive(false);
         DOVirtual.DelayedCall(1, () =>
