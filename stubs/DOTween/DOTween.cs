@@ -58,7 +58,7 @@ namespace DG.Tweening
         /// <summary>Puts the tween at time t of one loop.</summary>
         internal virtual void Goto(float t)
         {
-            setter?.Invoke(from + (to - from) * Evaluate(duration <= 0 ? 1 : t / duration));
+            setter?.Invoke(t >= duration ? to : from + (to - from) * Evaluate(t / duration));
         }
 
         internal float Evaluate(float t)
