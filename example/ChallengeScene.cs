@@ -24,6 +24,7 @@ public static class ChallengeScene
         ui.uiPrize = Panel<ChallengeUIPrize>(root, "uiPrize", false);
         ui.goldPanel = Panel<UIGoldPanel>(root, "goldPanel", true);
         Fill(ui);
+        ui.fadeImage.color = new Color(0, 0, 0, 0);
 
         ChallengeToptenManager topten = Panel<ChallengeToptenManager>(ui.uiHome.gameObject, "topten", true);
         ui.toptenManager = topten;

@@ -96,9 +96,11 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        private GameObject(string name, bool register)
+        /// <summary>A copy under construction: no transform yet, not in the scene until done.</summary>
+        private GameObject(string name, bool active)
         {
             this.name = name;
+            this.active = active;
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
@@ -157,7 +159,7 @@ namespace UnityEngine
 
         internal static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, false) { active = source.active };
+            var go = new GameObject(source.name, source.active);
             map[source] = go;
             foreach (Component c in source.components)
             {
