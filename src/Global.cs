@@ -10,7 +10,6 @@ public class Global
     public GameManager gameManager;
     public AudioManager audioManager;
     public AnotherAdManager adManager;
-    public AchievementCollector achievementCollector;
 
     /// <summary>
     /// Each manager is created after the ones its constructor reads.
@@ -25,7 +24,7 @@ public class Global
         TSingleton<PrefabPoolManager>.Singleton.Init();
         audioManager = new AudioManager();
         adManager = new AnotherAdManager(clientApp);
-        achievementCollector = new AchievementCollector();
+        new AchievementCollector();
     }
 
     /// <summary>
