@@ -13,7 +13,7 @@ namespace UnityEngine
     public class Object
     {
         private string objectName;
-        [NonSerialized] internal bool destroyed;
+        internal bool destroyed;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
@@ -206,9 +206,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] internal GameObject gameObjectRef;
-
-        public GameObject gameObject { get { return gameObjectRef; } internal set { gameObjectRef = value; } }
+        public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         internal override bool Alive { get { return !destroyed && gameObject.Alive; } }
