@@ -14,6 +14,18 @@ public class RunTests
         }
     }
 
+    /// <summary>
+    /// A run started from the prepare screen that cuts the fruits, then fails.
+    /// </summary>
+    static void StartAndFail(int fruits)
+    {
+        EventManager.TriggerEvent(EVENT_TYPE.OnChallengeBackStartGame);
+        MonoBehaviour.RunSeconds(0.6f);
+        Cut(fruits);
+        EventManager.TriggerEvent(EVENT_TYPE.OnGameFailed);
+        MonoBehaviour.RunSeconds(0.6f);
+    }
+
     [Fact]
     public void RunPreparesStartsContinuesAndEndsOnTheBoard()
     {
@@ -61,19 +73,11 @@ public class RunTests
     {
         ChallengeUIManager ui = TestScene.Open();
         TestScene.Global.saveManager.playerData.challenge_highscore.SetValue(10);
-        EventManager.TriggerEvent(EVENT_TYPE.OnChallengeBackStartGame);
-        MonoBehaviour.RunSeconds(0.6f);
-        Cut(7);
-        EventManager.TriggerEvent(EVENT_TYPE.OnGameFailed);
-        MonoBehaviour.RunSeconds(0.6f);
+        StartAndFail(7);
         Assert.False(ui.uiContinue.gameObject.activeSelf);
         Assert.False(ui.uiGame.gameObject.activeSelf);
 
-        EventManager.TriggerEvent(EVENT_TYPE.OnChallengeBackStartGame);
-        MonoBehaviour.RunSeconds(0.6f);
-        Cut(8);
-        EventManager.TriggerEvent(EVENT_TYPE.OnGameFailed);
-        MonoBehaviour.RunSeconds(0.6f);
+        StartAndFail(8);
         Assert.True(ui.uiContinue.gameObject.activeSelf);
         ui.uiContinue.GetComponent<ChallengeUIContinue>().OnClickGiveUp();
         MonoBehaviour.RunSeconds(0.6f);
