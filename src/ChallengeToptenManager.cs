@@ -139,6 +139,7 @@ public class ChallengeToptenManager : MonoBehaviour {
 
         TSingleton<Global>.Singleton.saveManager.playerData.challenge_highscore.SetValue(0);
         TSingleton<Global>.Singleton.saveManager.playerData.challenge_weapons = new List<FakeInt>();
+        TSingleton<Global>.Singleton.saveManager.SaveData();
     }
 
     public void LoadData() {
@@ -243,6 +244,7 @@ public class ChallengeToptenManager : MonoBehaviour {
         if (TSingleton<Global>.Singleton.saveManager.playerData.playername == string.Empty)
         {
             TSingleton<Global>.Singleton.saveManager.playerData.playername = "player" + UnityEngine.Random.Range(101, 99999).ToString();
+            TSingleton<Global>.Singleton.saveManager.SaveData();
         }
         me.name = TSingleton<Global>.Singleton.saveManager.playerData.playername;
         me.score = new FakeInt(TSingleton<Global>.Singleton.saveManager.playerData.challenge_highscore.GetValue());

@@ -107,6 +107,7 @@ public class ChallengeUIManager : MonoBehaviour
     {
         TSingleton<Global>.Singleton.saveManager.playerData.challenge_highscore.SetMax(TSingleton<Global>.Singleton.gameManager.GetScore());
         TSingleton<Global>.Singleton.saveManager.playerData.challenge_weapon_clear = 1;
+        TSingleton<Global>.Singleton.saveManager.SaveData();
 
         TSingleton<Global>.Singleton.adManager.ShowInterstitialAd("ins10", false);
         uiHome.OnDefeat();

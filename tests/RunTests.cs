@@ -60,7 +60,7 @@ public class RunTests
         EventManager.TriggerEvent(EVENT_TYPE.OnGameFailed);
         MonoBehaviour.RunSeconds(6);
         Assert.True(ui.uiHome.gameObject.activeSelf);
-        Assert.Equal(4, TestScene.Global.saveManager.playerData.challenge_highscore.GetValue());
+        Assert.Equal(4, new SaveManager().playerData.challenge_highscore.GetValue());
         ChallengeToptenScrollViewItem first = ui.toptenManager.scrollView.itemRoot.Cast<Transform>().First().GetComponent<ChallengeToptenScrollViewItem>();
         Assert.True(first.tipMe.activeSelf);
         Assert.Equal("4", first.txtScore.text);

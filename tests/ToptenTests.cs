@@ -81,8 +81,8 @@ public class ToptenTests
         Assert.True(ui.uiResult.gameObject.activeSelf);
         Assert.Equal("noSprites0", ui.uiResult.noImg.sprite.name);
         Assert.Equal("80", ui.uiResult.prize.text);
-        Assert.Equal(0, TestScene.Global.saveManager.playerData.challenge_highscore.GetValue());
-        Assert.Empty(TestScene.Global.saveManager.playerData.challenge_weapons);
+        Assert.Equal(0, new SaveManager().playerData.challenge_highscore.GetValue());
+        Assert.Empty(new SaveManager().playerData.challenge_weapons);
         Assert.True(ui.toptenManager.toptenSave.json.lastupdate > before);
 
         ui.uiResult.OnClickGet();
@@ -142,6 +142,7 @@ public class ToptenTests
         ChallengeUIManager ui = TestScene.Open();
         ChallengeToptenScrollViewItem mine = Enumerable.Range(0, 15).Select(i => Row(ui, i)).Single(r => r.tipMe.activeSelf);
         Assert.Matches(new Regex("^player[0-9]+$"), mine.input.text);
+        Assert.Equal(mine.input.text, new SaveManager().playerData.playername);
         Assert.True(mine.input.enabled);
         mine.input.text = "Zed";
         mine.OnNameChange();
