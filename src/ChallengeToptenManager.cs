@@ -154,14 +154,14 @@ public class ChallengeToptenManager : MonoBehaviour {
     void CheckNeedAddScore() {
         long now = TSingleton<Global>.Singleton.GetTimeStamp();
         long span = now - toptenSave.json.lastupdate;
-        // Only whole hours count. Leftover minutes are dropped because lastupdate is reset to now.
+        // Only whole hours count; lastupdate moves on by those hours, so leftover minutes carry over.
         int hours = (int)(span / 3600);
         if (ChallengeConfig.testMode) hours = 1;
         for (int i = 0; i < hours; ++i) {
             AddScoreForOneHour();
         }
         if (hours > 0) {
-            toptenSave.json.lastupdate = TSingleton<Global>.Singleton.GetTimeStamp();
+            toptenSave.json.lastupdate = now - span % 3600;
             SaveTopten();
         }
     }

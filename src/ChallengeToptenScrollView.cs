@@ -76,9 +76,9 @@ public class ChallengeToptenScrollView : MonoBehaviour
         if (me != nowIndex)
         {
             rect.vertical = false;
-            blank1 = Instantiate(new GameObject());
+            blank1 = new GameObject();
             blank1.AddComponent<RectTransform>();
-            blank2 = Instantiate(new GameObject());
+            blank2 = new GameObject();
             blank2.AddComponent<RectTransform>();
             for (int i = 0; i < items.Count; i++)
             {

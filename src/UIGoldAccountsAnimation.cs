@@ -30,6 +30,7 @@ public class UIGoldAccountsAnimation : MonoBehaviour {
         trophy.localScale = Vector3.zero;
         gold.localScale = Vector3.zero;
         tripleButton.localScale = Vector3.zero;
+        noThankButton.localScale = Vector3.zero;
 
         effectImage.DOScale(1, 0.3f).SetEase(Ease.OutBack).SetDelay(0.3f).OnComplete(() => {
             effectImage.GetComponent<Animator>().enabled = true;

@@ -143,7 +143,7 @@ public class ChallengeToptenPlayer {
     }
 
     /// <summary>
-    /// Expects the five fields written by CreateJsonStr, and parses them with the current culture.
+    /// Expects the five fields written by CreateJsonStr; the fraction is read with the invariant culture.
     /// </summary>
     public void InitFromStr(string str) {
         string[] ss = str.Split('|');
@@ -153,7 +153,7 @@ public class ChallengeToptenPlayer {
             weapons.Add(int.Parse(sss[i]));
         }
         score = new FakeInt(int.Parse(ss[2]));
-        b = float.Parse(ss[3]);
+        b = float.Parse(ss[3], System.Globalization.CultureInfo.InvariantCulture);
         more = ss[4] == "1";
     }
 
@@ -171,7 +171,7 @@ public class ChallengeToptenPlayer {
             }
         }
         s += score.GetString() + "|";
-        s += b.ToString() + "|";
+        s += b.ToString(System.Globalization.CultureInfo.InvariantCulture) + "|";
         s += more ? "1" : "0";
         return s;
     }
